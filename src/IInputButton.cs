@@ -1,0 +1,7 @@
+/// <summary>
+/// Reports through IsPushed whether a button is currently pushed.
+/// </summary>
+interface IInputButton
+{
+	bool IsPushed();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares an internal class that has no fields or methods.
+/// </summary>
+class PlaceholderClass
+{
+}
