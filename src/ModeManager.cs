@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public interface IModeInfo : IEventSystemHandler
-{
-	void OnExitModeManageScene ();
-}
-
 public class ModeManagerBehaviour : MonoBehaviour
 {
 	public StageInfoManagerBehaviour stageInfoManager;

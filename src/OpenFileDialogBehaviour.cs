@@ -11,15 +11,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-/// <summary>
-/// Lets a file panel reach its dialog through ExecuteEvents without knowing whether it is the open
-/// dialog or the save dialog.
-/// </summary>
-interface IFileDialog: UnityEngine.EventSystems.IEventSystemHandler
-{
-	void SelectFile(string path);
-}
-
 public class OpenFileDialogBehaviour : MonoBehaviour, IFileDialog
 {
 	public GameObject FileNamePanelPrefab;

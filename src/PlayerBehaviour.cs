@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class PlayerBehaviour : BaseGameObject
+public class PlayerBehaviour : BaseGameObject, IMapObject
 {
     private Dictionary<AnimationState, string> animationName = new Dictionary<AnimationState, string>
     {

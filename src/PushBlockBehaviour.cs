@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PushBlockBehaviour : BaseGameObject
+public class PushBlockBehaviour : BaseGameObject, IMapObject
 {
     enum Trans
     {

@@ -219,7 +219,7 @@ public class SerializableBitArray : IXmlSerializable
 		
 		//ビットデータ読み込み
 		List<int> datas = new List<int>();
-		while(reader.NodeType!=XmlNodeType.EndElement){//最後の閉じタグまでループ
+		while(reader.MoveToContent()!=XmlNodeType.EndElement){//最後の閉じタグまでループ
 			if (!ser.CanDeserialize(reader)) {
 				return;
 			}

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public interface IInputButton
-{
-	bool IsPushed();
-}
-
 public class KeyboardInputButton : IInputButton
 {
 	private KeyCode keyCode;
