@@ -16,10 +16,54 @@ static class TestGame
         Log.Clear();
         EngineHost.Log = Log.Add;
         File.Delete(GlobalDefine.GetConfigFilePath());
-        FreshConfigManager.Forget();
+        ForgetSettings();
+        GameParameter.StageNo = 0;
+    }
+
+    // From NormalMode through the start event into play in Game_000, the tutorial closed.
+    public static readonly string[] ToPlay = { "wait 40", "hold 1 A", "wait 80", "click CloseButton", "wait 70" };
+
+    // Plays the shipped stage to its clear and waits for the clear event.
+    public static readonly string[] ClearRoute = { "hold 40 Horizontal=1", "hold 40 Vertical=1", "hold 49 Horizontal=1", "wait 150" };
+
+    // The player stand-in started in scene, then given the lines as its input.
+    public static void Start(string scene, params string[] lines)
+    {
+        Program.Start(scene);
+        Play(lines);
+    }
+
+    public static void Play(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            Program.Execute(line);
+        }
+    }
+
+    // Stage stageNo of NormalMode played on the map tests/Maps/map.csv, up to play.
+    public static void StartStage(int stageNo, string map)
+    {
+        GameParameter.StageNo = stageNo;
+        Program.Start("NormalMode");
+        GameObject.Find(stageNo.ToString()).GetComponent<NormalModeInfoBehaviour>().stageFile = "Maps/" + map;
+        Play(ToPlay);
+    }
+
+    // What the screen shows of the named object.
+    public static string Shown(string name)
+    {
+        int from = Log.Count;
+        Play("screen");
+        return Log.GetRange(from, Log.Count - from).Find(line => line.StartsWith(name + " (")) ?? "";
     }
 
     // As a new start of the program: ConfigManager loads the settings again on first use.
+    public static void ForgetSettings()
+    {
+        FreshConfigManager.Forget();
+    }
+
     class FreshConfigManager : ConfigManager
     {
         public static void Forget()
