@@ -33,7 +33,7 @@ public class FlowTests
         GameObject info = GameObject.Find("StageInfo");
         int[,] grid = info.GetComponent<NormalModeInfoBehaviour>().GetMapGrid();
         Assert.Equal(FieldInfo.GRID_PLAYER, grid[1, 13]);
-        Assert.Equal(FieldInfo.GRID_LADDER_000, grid[4, 12]);
+        Assert.Equal(FieldInfo.GRID_LADDER_000, grid[3, 12]);
         Assert.Equal(new[] { "[scene] NormalMode", "[scene] StartEvent", "[scene] Game_000" },
             TestGame.Log.Where(line => line.StartsWith("[scene]")));
     }

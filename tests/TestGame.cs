@@ -50,6 +50,17 @@ static class TestGame
         Play(ToPlay);
     }
 
+    // The centre of a grid cell, where the player and the enemies stand.
+    public static Vector3 Center(int x, int y)
+    {
+        return FieldInfo.GetWorldPositionFromGridPosition(x, y) + new Vector3(16, -16, 0);
+    }
+
+    public static Vector3 Position(string name)
+    {
+        return GameObject.Find(name).transform.position;
+    }
+
     // What the screen shows of the named object.
     public static string Shown(string name)
     {
