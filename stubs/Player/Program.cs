@@ -5,6 +5,7 @@
  * the log (Debug.Log, each scene it loads, each sound):
  *   wait N                    run N frames
  *   hold N NAME[=VALUE] ...   run N frames with those buttons, axes (at VALUE) or keys held
+ *                             ('_' in a NAME stands for a space: Mouse_X)
  *   click NAME                click the named UI object as a mouse would
  *   set NAME VALUE            set a slider's, dropdown's, toggle's or input field's value
  *   screen                    print what the screen shows
@@ -71,7 +72,7 @@ public static class Program
                 for (int i = 2; i < words.Length; i++)
                 {
                     string[] pair = words[i].Split('=');
-                    held[pair[0]] = pair.Length > 1 ? float.Parse(pair[1], CultureInfo.InvariantCulture) : 1.0f;
+                    held[pair[0].Replace('_', ' ')] = pair.Length > 1 ? float.Parse(pair[1], CultureInfo.InvariantCulture) : 1.0f;
                 }
                 EngineHost.Hold(held);
                 Frames(int.Parse(words[1]));
@@ -110,27 +111,25 @@ public static class Program
         return go;
     }
 
-    // As a mouse would: the object is selected and, when interactable, its Button or Toggle acts.
+    // As a mouse would: an interactable Selectable is selected and its Button or Toggle acts;
+    // a click on anything else clears the selection.
     static void Click(GameObject go)
     {
         if (go == null)
         {
             return;
         }
+        Selectable selectable = go.GetComponent<Selectable>();
+        bool acts = selectable != null && selectable.interactable && selectable.isActiveAndEnabled;
         if (EventSystem.current != null)
         {
-            EventSystem.current.SetSelectedGameObject(go);
+            EventSystem.current.SetSelectedGameObject(acts ? go : null);
         }
-        Selectable selectable = go.GetComponent<Selectable>();
-        if (selectable == null || !selectable.interactable || !selectable.isActiveAndEnabled)
-        {
-            return;
-        }
-        if (selectable is Button button)
+        if (selectable is Button button && acts)
         {
             button.onClick.Invoke();
         }
-        else if (selectable is Toggle toggle)
+        else if (selectable is Toggle toggle && acts)
         {
             toggle.isOn = !toggle.isOn;
         }

@@ -24,6 +24,7 @@ public static class Scenes
             case "StartEvent": StartEvent(); break;
             case "Game_000": Game(); break;
             case "ClearEvent": ClearEvent(); break;
+            case "Option": Option(); break;
             default: Debug.Log("no scene named " + name); break;
         }
     }
@@ -111,13 +112,47 @@ public static class Scenes
         clear.FadeOutCanvasPrefab = FadeOut();
     }
 
+    static void Option()
+    {
+        AddEventSystem();
+        GameObject canvas = new GameObject("OptionDialog", typeof(RectTransform));
+        OptionDialogBehaviour option = canvas.AddComponent<OptionDialogBehaviour>();
+        option.BGMVolumeSlider = AddSlider(canvas, "BGMVolumeSlider", option, "OnChangeBGMVolume");
+        option.SEVolumeSlider = AddSlider(canvas, "SEVolumeSlider", option, "OnChangeSEVolume");
+        option.InitializeButton = AddButton(canvas, "InitializeButton", option, "OnInitializedConfig");
+        option.YesNoDialogPrefab = YesNoDialog();
+        AddButton(canvas, "OKButton", option, "OnOK");
+        AddButton(canvas, "CancelButton", option, "OnCancel");
+
+        GameObject language = Child(canvas, "LanguageDropdown", typeof(Image), typeof(Dropdown));
+        language.GetComponent<Image>().sprite = Art("LanguageDropdown");
+        Dropdown dropdown = language.GetComponent<Dropdown>();
+        dropdown.captionText = Child(language, "Label", typeof(Text)).GetComponent<Text>();
+        dropdown.onValueChanged.AddPersistentListener(language.AddComponent<LanguageDropdownBehaviour>(), "OnChangeLanguage");
+    }
+
+    // The cursor that follows the selection.
+    public static GameObject AddPadCursor()
+    {
+        GameObject cursor = new GameObject("PadCursorCanvas", typeof(RectTransform), typeof(Image), typeof(CommonCursorBehaviour), typeof(PadDialogBehaviour));
+        cursor.GetComponent<Image>().sprite = Art("PadCursorCanvas");
+        return cursor;
+    }
+
+    static Slider AddSlider(GameObject parent, string name, Component target, string method)
+    {
+        Slider slider = Child(parent, name, typeof(Image), typeof(Slider)).GetComponent<Slider>();
+        slider.GetComponent<Image>().sprite = Art(name);
+        slider.onValueChanged.AddPersistentListener(target, method);
+        return slider;
+    }
+
     static void Game()
     {
         AddEventSystem();
         AddSoundManager();
         new GameObject("Main Camera").AddComponent<GameMainCameraBehaviour>();
-        GameObject cursor = new GameObject("PadCursorCanvas", typeof(RectTransform), typeof(CommonCursorBehaviour), typeof(PadDialogBehaviour));
-        cursor.AddComponent<Image>().sprite = Art("PadCursorCanvas");
+        GameObject cursor = AddPadCursor();
 
         GameObject go = new GameObject("GameManager", typeof(AudioSource));
         GameManagerBehaviour manager = go.AddComponent<GameManagerBehaviour>();
@@ -198,7 +233,7 @@ public static class Scenes
         return Animated("FadeOutCanvasPrefab", typeof(FadeOutCanvasBehaviourScript), 1.0f, "OnEndFadeOut");
     }
 
-    static GameObject YesNoDialog()
+    public static GameObject YesNoDialog()
     {
         GameObject dialog = Prefab("YesNoDialogPrefab", typeof(YesNoDialogBehaviour));
         YesNoDialogBehaviour yesNo = dialog.GetComponent<YesNoDialogBehaviour>();
@@ -208,7 +243,7 @@ public static class Scenes
         return dialog;
     }
 
-    static void AddEventSystem()
+    public static void AddEventSystem()
     {
         new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
     }
@@ -227,7 +262,7 @@ public static class Scenes
     }
 
     // A button that calls target's method when clicked.
-    static Button AddButton(GameObject parent, string name, Component target, string method)
+    public static Button AddButton(GameObject parent, string name, Component target, string method)
     {
         Button button = Child(parent, name, typeof(Button)).GetComponent<Button>();
         button.gameObject.AddComponent<Image>().sprite = Art(name);
@@ -237,7 +272,7 @@ public static class Scenes
 
     // A prefab drawn with a placeholder sprite named after its field: an Image for UI prefabs, a
     // SpriteRenderer otherwise.
-    static GameObject Prefab(string field, params Type[] components)
+    public static GameObject Prefab(string field, params Type[] components)
     {
         bool drawn = Array.IndexOf(components, typeof(SpriteRenderer)) >= 0;
         GameObject prefab = EngineHost.NewPrefab(field, drawn ? components : Append(components, typeof(RectTransform), typeof(Image)));
@@ -261,7 +296,7 @@ public static class Scenes
     }
 
     // A child made in place, so that its behaviours wake only where the parent is in the scene.
-    static GameObject Child(GameObject parent, string name, params Type[] components)
+    public static GameObject Child(GameObject parent, string name, params Type[] components)
     {
         GameObject child = new GameObject(name, parent.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
         child.transform.SetParent(parent.transform, false);
@@ -272,7 +307,7 @@ public static class Scenes
         return child;
     }
 
-    static Sprite Art(string name)
+    public static Sprite Art(string name)
     {
         Sprite sprite = new Sprite();
         sprite.name = name;
