@@ -14,6 +14,8 @@ public class InputAndRandomTests
         uint expected = VirtualKeyCode.bit_DigLeft | VirtualKeyCode.bit_Left;
         Assert.Equal(expected, device.GetPushedBits());
         Assert.Equal(expected, device.GetTriggeredBits());
+        Assert.True(device.IsPushed(VirtualKeyCode.Left));
+        Assert.False(device.IsPushed(VirtualKeyCode.Right));
 
         TestGame.Hold("A", "B", "Horizontal=1", "Vertical=-1");
         device.Update();

@@ -24,8 +24,8 @@ namespace UnityEngine
         public string functionName;
     }
 
-    // Plays one clip: its time advances by deltaTime times speed, and when it passes an event's
-    // time the event's message goes to the object's behaviours.
+    // Plays one clip, which Play starts again: its time advances by deltaTime times speed, and when
+    // it passes an event's time the event's message goes to the object's behaviours.
     public class Animator : Behaviour
     {
         [SerializeField] private List<AnimationEvent> m_Events = new List<AnimationEvent>();
@@ -33,11 +33,8 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1.0f;
 
-        public string stateName { get; private set; }
-
         public void Play(string stateName)
         {
-            this.stateName = stateName;
             m_Time = 0;
         }
 

@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            return this == (other as Object) && (other == null || other is Object);
+            return (other == null || other is Object) && this == (Object)other;
         }
 
         public override int GetHashCode()

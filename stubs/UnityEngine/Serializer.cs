@@ -76,8 +76,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false) && (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
-                        && IsSerializable(field.FieldType))
+                    bool marked = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
+                    if (marked && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false) && IsSerializable(field.FieldType))
                     {
                         yield return field;
                     }
@@ -99,7 +99,8 @@ namespace UnityEngine
             {
                 return IsSerializable(type.GetGenericArguments()[0]);
             }
-            return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !type.IsInterface && type.Assembly != typeof(object).Assembly;
+            // [Serializable] classes and structs of the game and the engine, not .NET's own.
+            return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && type.Assembly != typeof(object).Assembly;
         }
 
         private static bool IsList(Type type)
@@ -164,9 +165,13 @@ namespace UnityEngine
             {
                 return Array.CreateInstance(type.GetElementType(), 0);
             }
-            if (type.IsValueType || typeof(Object).IsAssignableFrom(type) || depth > MaxDepth)
+            if (type.IsValueType)
             {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
+                return Activator.CreateInstance(type);
+            }
+            if (depth > MaxDepth)
+            {
+                return null;
             }
             object value = Activator.CreateInstance(type, true);
             FillNulls(value, type, depth);
