@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const string StageFile = "Stage/stage";
+    const string StageFile = "Stage/stage";
 
     public static void Build(string name)
     {

@@ -116,10 +116,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         // A RectTransform among the types gives the object a RectTransform as its transform, as
         // for UI objects in Unity.
         public GameObject(string name, params Type[] components)

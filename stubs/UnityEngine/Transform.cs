@@ -53,17 +53,11 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value); }
         }
 
         public Transform root
         {
             get { return m_Parent == null ? this : m_Parent.root; }
-        }
-
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
         }
 
         // A child put under a prefab becomes part of that asset.
