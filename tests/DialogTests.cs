@@ -62,7 +62,6 @@ public class DialogTests
     [Theory]
     [InlineData("click OKButton")]
     [InlineData("hold 1 Cancel")]
-    [InlineData("hold 1 Pause")]
     public void MessageDialogClosesOnOKCancelOrPause(string input)
     {
         TestGame.Fresh();

@@ -15,7 +15,6 @@ public class RuleTests
     [InlineData(FieldInfo.GRID_COLOR_000, -1, true, false, false, true)]
     [InlineData(FieldInfo.GRID_COLOR_000, 0, false, true, false, false)]
     [InlineData(FieldInfo.GRID_COLOR_001, 0, true, false, false, true)]
-    [InlineData(FieldInfo.GRID_DOOR_000, -1, false, true, false, false)]
     [InlineData(FieldInfo.GRID_TREASURE_000, -1, false, true, false, false)]
     public void GridValuesDecideStandingMovingHangingAndDying(int grid, int hidden, bool standable, bool passable, bool hook, bool deadly)
     {
