@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 // The dialogs that no scene of the flow holds, each in a scene of its own.
 public class DialogTests
 {
-    static string Selected()
-    {
-        return EventSystem.current.currentSelectedGameObject.name;
-    }
-
     static T Open<T>(GameObject prefab)
     {
         return ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<T>();
@@ -49,7 +43,7 @@ public class DialogTests
             dialog.SetDefaultYes();
         }
         TestGame.Play("wait 1");
-        Assert.Equal(first, Selected());
+        Assert.Equal(first, TestGame.Selected());
         Assert.Contains("text \"Sure?\"", TestGame.Shown("Message"));
 
         TestGame.Play(input, "wait 2");
@@ -71,7 +65,7 @@ public class DialogTests
         dialog.AddListener(() => closed++);
         dialog.SetMessage("Saved.");
         TestGame.Play("wait 1");
-        Assert.Equal("OKButton", Selected());
+        Assert.Equal("OKButton", TestGame.Selected());
         Assert.Contains("text \"Saved.\"", TestGame.Shown("Message"));
 
         TestGame.Play(input, "wait 1");
@@ -102,7 +96,7 @@ public class DialogTests
         Assert.Contains("text \"英語\"", TestGame.Shown("Title"));
         Assert.Contains("text \"もう一度挑戦しますか？\"", TestGame.Shown("Document"));
         Assert.Contains("isOn True", TestGame.Shown("NextToggle"));
-        Assert.Equal("CloseButton", Selected());
+        Assert.Equal("CloseButton", TestGame.Selected());
 
         TestGame.Play("click NextToggle", "click CloseButton", "wait 1");
         Assert.True(ConfigManager.Instance.config.IsOpenDialog(InfoDialogIndex.EditSelect));
@@ -162,7 +156,7 @@ public class DialogTests
     {
         List<string> results = new List<string>();
         dynamic dialog = FileDialog(typeof(OpenFileDialogBehaviour), results);
-        Assert.Equal("CancelButton", Selected());
+        Assert.Equal("CancelButton", TestGame.Selected());
         Assert.Contains("text \"a.txt\"", TestGame.Shown("FileName"));
         Assert.Single(UnityEngine.Object.FindObjectsOfType<FileNamePanelBehaviour>());
 

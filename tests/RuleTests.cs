@@ -4,9 +4,6 @@ using Xunit;
 // The rules that the stage's jobs rest on.
 public class RuleTests
 {
-    const string Player = "playerPrefab(Clone)";
-    const string Enemy = "enemyPrefab(Clone)";
-
     // What each grid value lets the player and the enemies do, a hidden colour included.
     [Theory]
     [InlineData(FieldInfo.GRID_NONE, -1, false, true, false, false)]
@@ -41,7 +38,7 @@ public class RuleTests
         Assert.Equal(1, GameManagerBehaviour.Instance.hiddenColorBlockIndex);
 
         TestGame.Play("hold 1 A", "wait 20", "hold 8 Horizontal=-1", "wait 20");
-        Assert.Equal(TestGame.Center(2, 14), TestGame.Position(Player));
+        Assert.Equal(TestGame.Center(2, 14), TestGame.Position(TestGame.Player));
     }
 
     // An enemy below the player finds the ladder up.
@@ -51,7 +48,7 @@ public class RuleTests
         TestGame.Fresh();
         TestGame.StartStage(0, "ladder");
         TestGame.Play("wait 160");
-        Assert.Equal(TestGame.Center(5, 8).y, TestGame.Position(Enemy).y);
+        Assert.Equal(TestGame.Center(5, 8).y, TestGame.Position(TestGame.Enemy).y);
         TestGame.Play("wait 100");
         Assert.Contains("[sound] SEMiss", TestGame.Log);
     }
@@ -66,7 +63,7 @@ public class RuleTests
         TestGame.StartStage(0, "crush");
         TestGame.Play("wait " + wait, "hold 24 Horizontal=1", "wait 10");
         Assert.Equal(FieldInfo.GetWorldPositionFromGridPosition(blockX, 13), GameObject.Find("12(Clone)").transform.position);
-        Assert.Equal(state, GameObject.Find(Enemy).GetComponent<EnemyBehaviour>().m_State);
+        Assert.Equal(state, GameObject.Find(TestGame.Enemy).GetComponent<EnemyBehaviour>().m_State);
     }
 
     // Yes to the pause menu's Retry plays the stage again; to Retire, goes back to the stage select.

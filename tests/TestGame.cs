@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 // The engine's state is static: one test at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -9,6 +10,10 @@ using UnityEngine;
 static class TestGame
 {
     public static readonly List<string> Log = new List<string>();
+
+    // The names of the copies that Game_000 makes of its player and enemy prefabs.
+    public const string Player = "playerPrefab(Clone)";
+    public const string Enemy = "enemyPrefab(Clone)";
 
     public static void Fresh()
     {
@@ -59,6 +64,11 @@ static class TestGame
     public static Vector3 Position(string name)
     {
         return GameObject.Find(name).transform.position;
+    }
+
+    public static string Selected()
+    {
+        return EventSystem.current.currentSelectedGameObject.name;
     }
 
     // What the screen shows of the named object.
