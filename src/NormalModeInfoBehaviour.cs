@@ -38,7 +38,7 @@ public class NormalModeInfoBehaviour : MonoBehaviour, IModeInfo
 			string line = reader.ReadLine();
 
 			string[] d = line.Split(',');
-			if(d.Length == 0)
+			if(line.Length == 0)
 			{
 				continue;
 			}

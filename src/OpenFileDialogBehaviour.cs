@@ -89,13 +89,6 @@ public class OpenFileDialogBehaviour : MonoBehaviour, IFileDialog
 
 	void CloseSelectedFile()
 	{
-		if (m_Extension != ".*") {
-			if (!System.IO.Path.HasExtension(m_Path)) {
-				// With the pattern "*.txt", a typed "save" becomes "save.txt"; a name that already
-				// has any extension is kept as it is.
-				m_Path = System.IO.Path.ChangeExtension(m_Path, m_Extension);
-			}
-		}
 		string filePath = Path.Combine(m_Directory, m_Path);
 		m_CloseEvent.Invoke(Result.Ok, filePath);
 		Destroy(gameObject);
@@ -120,6 +113,13 @@ public class OpenFileDialogBehaviour : MonoBehaviour, IFileDialog
 			return;
 		}
 
+		if (m_Extension != ".*") {
+			if (!System.IO.Path.HasExtension(m_Path)) {
+				// With the pattern "*.txt", a typed "save" becomes "save.txt"; a name that already
+				// has any extension is kept as it is.
+				m_Path = System.IO.Path.ChangeExtension(m_Path, m_Extension);
+			}
+		}
 		string filePath = Path.Combine(m_Directory, m_Path);
 		// This dialog accepts only files that already exist. Otherwise it shows a not-found
 		// message and stays open.

@@ -23,8 +23,8 @@ public class RandomManager
             return min;
         }
 
-        float r0 = (float)m_RandomGenerator.genrand_Int32()/(float)uint.MaxValue;		//0～1のfloat乱数を取得
-        float r1 = r0 * (float)range;									//0～rangeのfloat値に変換
+        double r0 = m_RandomGenerator.genrand_Int32()/((double)uint.MaxValue + 1.0);		//0～1未満のdouble乱数を取得
+        double r1 = r0 * ((double)range + 1.0);									//0～range+1未満のdouble値に変換
 
         int result = min + (int)r1;							//0～rangeの整数値に変換
 

@@ -85,13 +85,6 @@ public class SaveFileDialogBehaviour : MonoBehaviour, IFileDialog
 
 	void CloseSelectedFile()
 	{
-		if (m_Extension != ".*") {
-			if (!System.IO.Path.HasExtension(m_Path)) {
-				// With the pattern "*.sav", a typed "slot1" becomes "slot1.sav" before it is
-				// joined to m_Directory.
-				m_Path = System.IO.Path.ChangeExtension(m_Path, m_Extension);
-			}
-		}
 		string filePath = Path.Combine(m_Directory, m_Path);
 		m_CloseEvent.Invoke(Result.Ok, filePath);
 		Destroy(gameObject);
@@ -126,6 +119,13 @@ public class SaveFileDialogBehaviour : MonoBehaviour, IFileDialog
 			return;
 		}
 
+		if (m_Extension != ".*") {
+			if (!System.IO.Path.HasExtension(m_Path)) {
+				// With the pattern "*.sav", a typed "slot1" becomes "slot1.sav" before it is
+				// joined to m_Directory.
+				m_Path = System.IO.Path.ChangeExtension(m_Path, m_Extension);
+			}
+		}
 		string filePath = Path.Combine(m_Directory, m_Path);
 		// Nothing is written here; the YesNo dialog decides, and OnCheckFileOverWrite closes the
 		// dialog only on Yes.

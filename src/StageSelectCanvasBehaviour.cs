@@ -31,8 +31,6 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
         feedOutBehaviour.fadeSecond = 0.5f;
         feedOutBehaviour.SetEventFinsihFade(OnFinishFadeIn);
 
-        //操作できないように
-        DisenableAllControl();
 
 
       
@@ -107,6 +105,9 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
             m_StageSelectButtons[i].navigation = navigation;
         }
 
+
+        //操作できないように
+        DisenableAllControl();
 
         // 直前に選択していたステージを選択
         m_StageSelectButtons[selectedStage].Select();       

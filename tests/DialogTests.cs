@@ -103,7 +103,7 @@ public class DialogTests
         Assert.Equal(1, closed);
     }
 
-    // A file dialog of the given kind over a new folder holding a.txt and b.dat; what it reports
+    // A file dialog of the given kind over a new folder holding a.txt, b.dat and c; what it reports
     // on closing goes to results.
     static dynamic FileDialog(Type kind, List<string> results)
     {
@@ -117,6 +117,7 @@ public class DialogTests
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "a.txt"), "");
         File.WriteAllText(Path.Combine(folder, "b.dat"), "");
+        File.WriteAllText(Path.Combine(folder, "c"), "");
 
         GameObject panel = Scenes.Prefab("FileNamePanelPrefab", typeof(Button), typeof(FileNamePanelBehaviour));
         FileNamePanelBehaviour panelBehaviour = panel.GetComponent<FileNamePanelBehaviour>();
@@ -168,12 +169,14 @@ public class DialogTests
         Assert.Null(GameObject.Find("OpenFileDialogBehaviour(Clone)"));
     }
 
-    // An invalid or missing name is refused with a message; Cancel reports no path.
+    // A name typed without extension gets the pattern's before it is looked for; an invalid or
+    // missing name is refused with a message; Cancel reports no path.
     [Theory]
+    [InlineData("set InputField a", null, "Ok /a.txt")]
     [InlineData("set InputField x/y", "x/y: invalid file name.", "")]
-    [InlineData("set InputField c", "c: file not found.", "")]
+    [InlineData("set InputField c", "c.txt: file not found.", "")]
     [InlineData("click CancelButton", null, "Cancel ")]
-    public void OpenFileDialogRefusesBadNames(string input, string message, string result)
+    public void OpenFileDialogChecksTypedNames(string input, string message, string result)
     {
         List<string> results = new List<string>();
         FileDialog(typeof(OpenFileDialogBehaviour), results);
@@ -183,15 +186,15 @@ public class DialogTests
         Assert.Equal(message == null ? "" : "Message (0, 0) text \"" + message + "\"", TestGame.Shown("Message"));
     }
 
-    // Job 24: a new name closes at once, its extension added; an existing one asks to overwrite,
-    // and only Yes closes.
+    // Job 24: a new name closes at once, its extension added; an existing one, typed with or
+    // without its extension, asks to overwrite, and only Yes closes.
     [Fact]
     public void SaveFileDialogAsksBeforeOverwriting()
     {
         List<string> results = new List<string>();
         FileDialog(typeof(SaveFileDialogBehaviour), results);
         ConfigManager.Instance.config.language = 1;
-        TestGame.Play("set InputField a.txt", "click OKButton", "wait 1");
+        TestGame.Play("set InputField a", "click OKButton", "wait 1");
         Assert.Contains("a.txt: the file exists. Overwrite it?", TestGame.Shown("Message"));
         TestGame.Play("click NoButton", "wait 1");
         Assert.Empty(results);

@@ -4,14 +4,17 @@ using Xunit;
 
 public class FlowTests
 {
-    // Job 1: cleared, current and locked buttons from the saved progress; only an unlocked stage
-    // starts.
+    // Job 1: cleared, current and locked buttons from the saved progress, the last stage
+    // selected; nothing acts during the fade-in; then only an unlocked stage starts.
     [Fact]
     public void StageSelectShowsProgressAndStartsOnlyUnlockedStages()
     {
         TestGame.Fresh();
         ConfigManager.Instance.config.clearedStage = 1;
-        TestGame.Start("StageSelect", "wait 40");
+        GameParameter.StageNo = 1;
+        TestGame.Start("StageSelect", "wait 2");
+        Assert.Equal("Stage1", TestGame.Selected());
+        TestGame.Play("click Stage1", "wait 40");
         Assert.Contains("sprite StageSelectButtonClearedPrefab", TestGame.Shown("Stage0"));
         Assert.Contains("sprite StageSelectButtonPrefab", TestGame.Shown("Stage1"));
         Assert.Contains("sprite StageSelectButtonNotClearedPrefab", TestGame.Shown("Stage2"));
@@ -24,7 +27,8 @@ public class FlowTests
         Assert.Equal(1, GameParameter.StageNo);
     }
 
-    // Job 2: NormalMode clones the chosen stage info as StageInfo, kept across loads, with its map.
+    // Job 2: NormalMode clones the chosen stage info as StageInfo, kept across loads, with its map,
+    // whose empty line is skipped.
     [Fact]
     public void NormalModeClonesTheChosenStageInfoAndReadsItsMap()
     {

@@ -24,7 +24,7 @@ public class InputAndRandomTests
         Assert.Equal((uint)(VirtualKeyCode.bit_DigRight | VirtualKeyCode.bit_Right | VirtualKeyCode.bit_Down), device.GetTriggeredBits());
     }
 
-    // Job 32: the same seed gives the same numbers, each within min..max.
+    // Job 32: the same seed gives the same numbers, each of min..max about equally often.
     [Fact]
     public void RandomManagerRepeatsForTheSameSeed()
     {
@@ -42,5 +42,12 @@ public class InputAndRandomTests
         }
         Assert.True(differs);
         Assert.Equal(7, first.Get(7, 7));
+        Assert.Equal(9, first.Get(9, 3));
+        int[] counts = new int[6];
+        for (int i = 0; i < 6000; i++)
+        {
+            counts[first.Get(1, 6) - 1]++;
+        }
+        Assert.All(counts, count => Assert.InRange(count, 850, 1150));
     }
 }
