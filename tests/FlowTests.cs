@@ -27,6 +27,26 @@ public class FlowTests
         Assert.Equal(1, GameParameter.StageNo);
     }
 
+    // Job 1 with a pad: the stick follows the stage buttons' navigation, wrapping round the row
+    // and through ToTitleButton back to the column; Submit starts only an unlocked stage.
+    [Fact]
+    public void StageSelectFollowsTheStickAndSubmit()
+    {
+        TestGame.Fresh();
+        TestGame.Start("StageSelect", "wait 40", "hold 1 Horizontal=-1");
+        Assert.Equal("Stage9", TestGame.Selected());
+        TestGame.Play("hold 1 Vertical=1");
+        Assert.Equal("ToTitleButton", TestGame.Selected());
+        TestGame.Play("wait 1", "hold 1 Vertical=-1");
+        Assert.Equal("Stage9", TestGame.Selected());
+
+        TestGame.Play("hold 1 Submit", "wait 40");
+        Assert.DoesNotContain("[scene] NormalMode", TestGame.Log);
+        TestGame.Play("hold 1 Horizontal=1", "hold 1 Submit", "wait 40");
+        Assert.Contains("[scene] NormalMode", TestGame.Log);
+        Assert.Equal(0, GameParameter.StageNo);
+    }
+
     // Job 2: NormalMode clones the chosen stage info as StageInfo, kept across loads, with its map,
     // whose empty line is skipped.
     [Fact]

@@ -1,7 +1,11 @@
 /*
  * Stand-in for UnityEngine.EventSystems: the current EventSystem and its selection (a new
- * selection gets OnSelect), the StandaloneInputModule's cancel button name and ExecuteEvents.
+ * selection gets OnSelect), the StandaloneInputModule (its cancel button name; the stick moves
+ * the selection along explicit navigation, Submit clicks the selected Button) and ExecuteEvents.
  */
+using System;
+using UnityEngine.UI;
+
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler
@@ -57,11 +61,43 @@ namespace UnityEngine.EventSystems
     public class StandaloneInputModule : BaseInputModule
     {
         [SerializeField] private string m_CancelButton = "Cancel";
+        [SerializeField] private string m_SubmitButton = "Submit";
+        private Vector2 m_LastMove;
 
         public string cancelButton
         {
             get { return m_CancelButton; }
             set { m_CancelButton = value; }
+        }
+
+        // Once a frame: an axis pushed past 0.5 from rest selects the explicit navigation target
+        // in its direction; Submit clicks the selected Button.
+        private void Update()
+        {
+            EventSystem eventSystem = GetComponent<EventSystem>();
+            Vector2 move = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
+            bool horizontal = Math.Abs(move.x) > 0.5f && Math.Abs(m_LastMove.x) <= 0.5f;
+            bool vertical = Math.Abs(move.y) > 0.5f && Math.Abs(m_LastMove.y) <= 0.5f;
+            m_LastMove = move;
+            GameObject selected = eventSystem.currentSelectedGameObject;
+            Selectable selectable = selected != null ? selected.GetComponent<Selectable>() : null;
+            if (selectable != null && (horizontal || vertical) && selectable.navigation.mode == Navigation.Mode.Explicit)
+            {
+                Navigation navigation = selectable.navigation;
+                Selectable target = horizontal && (!vertical || Math.Abs(move.x) > Math.Abs(move.y))
+                    ? (move.x > 0 ? navigation.selectOnRight : navigation.selectOnLeft)
+                    : (move.y > 0 ? navigation.selectOnUp : navigation.selectOnDown);
+                if (target != null && target.isActiveAndEnabled)
+                {
+                    eventSystem.SetSelectedGameObject(target.gameObject);
+                }
+            }
+            selected = eventSystem.currentSelectedGameObject;
+            Button button = selected != null ? selected.GetComponent<Button>() : null;
+            if (Input.GetButtonDown(m_SubmitButton) && button != null && button.interactable && button.isActiveAndEnabled)
+            {
+                button.onClick.Invoke();
+            }
         }
     }
 
