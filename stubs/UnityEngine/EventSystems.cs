@@ -62,7 +62,6 @@ namespace UnityEngine.EventSystems
     {
         [SerializeField] private string m_CancelButton = "Cancel";
         [SerializeField] private string m_SubmitButton = "Submit";
-        private Vector2 m_LastMove;
 
         public string cancelButton
         {
@@ -75,18 +74,18 @@ namespace UnityEngine.EventSystems
         private void Update()
         {
             EventSystem eventSystem = GetComponent<EventSystem>();
-            Vector2 move = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
-            bool horizontal = Math.Abs(move.x) > 0.5f && Math.Abs(m_LastMove.x) <= 0.5f;
-            bool vertical = Math.Abs(move.y) > 0.5f && Math.Abs(m_LastMove.y) <= 0.5f;
-            m_LastMove = move;
+            float x = Input.GetAxisRaw("Horizontal");
+            float y = Input.GetAxisRaw("Vertical");
+            bool horizontal = Pushed("Horizontal");
+            bool vertical = Pushed("Vertical");
             GameObject selected = eventSystem.currentSelectedGameObject;
             Selectable selectable = selected != null ? selected.GetComponent<Selectable>() : null;
             if (selectable != null && (horizontal || vertical) && selectable.navigation.mode == Navigation.Mode.Explicit)
             {
                 Navigation navigation = selectable.navigation;
-                Selectable target = horizontal && (!vertical || Math.Abs(move.x) > Math.Abs(move.y))
-                    ? (move.x > 0 ? navigation.selectOnRight : navigation.selectOnLeft)
-                    : (move.y > 0 ? navigation.selectOnUp : navigation.selectOnDown);
+                Selectable target = horizontal && (!vertical || Math.Abs(x) > Math.Abs(y))
+                    ? (x > 0 ? navigation.selectOnRight : navigation.selectOnLeft)
+                    : (y > 0 ? navigation.selectOnUp : navigation.selectOnDown);
                 if (target != null && target.isActiveAndEnabled)
                 {
                     eventSystem.SetSelectedGameObject(target.gameObject);
@@ -98,6 +97,13 @@ namespace UnityEngine.EventSystems
             {
                 button.onClick.Invoke();
             }
+        }
+
+        // The axis is past 0.5 and was within 0.5 the frame before.
+        private static bool Pushed(string axisName)
+        {
+            Input.s_Previous.TryGetValue(axisName, out float last);
+            return Math.Abs(Input.GetAxisRaw(axisName)) > 0.5f && Math.Abs(last) <= 0.5f;
         }
     }
 
