@@ -110,7 +110,7 @@ public class ConfigManager
         XmlSerializer s = new XmlSerializer(typeof(ConfigInfo));
         // Writes an uncompressed copy under the data folder; LoadConfig reads only the compressed
         // file.
-        FileStream fs = new FileStream(Application.dataPath + @"\config.xml", FileMode.Create);
+        FileStream fs = new FileStream(Path.Combine(Application.dataPath, "config.xml"), FileMode.Create);
         s.Serialize(fs, config);
         fs.Close();
     }

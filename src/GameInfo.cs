@@ -11,7 +11,7 @@ public class GameInfo
     }
 
 	public static GameInfo instance = new GameInfo();
-	private static string savePath = Application.persistentDataPath + "\\game.bin";
+	private static string savePath = Path.Combine(Application.persistentDataPath, "game.bin");
 
 	public static void Save()
 	{

@@ -15,8 +15,8 @@ public class MapCollisionCheckerBehaviour : MonoBehaviour {
 	void OnDrawGizmos() {
 		Gizmos.color = new Color (1f, 0f, 0f, 0.5f);
 		Vector3 pos = transform.position;
-		pos.x += offset.x;
-		pos.y += offset.y;
+		pos.x += offset.x + size.x / 2f;
+		pos.y += offset.y - size.y / 2f;
 		Gizmos.DrawWireCube (pos, size);
 	}
 

@@ -21,7 +21,7 @@ public class OpenFileDialogBehaviour : MonoBehaviour, IFileDialog
 	public Button m_CancelButton;
 	public string m_Path;
 	private string m_Extension;
-	public string m_Directory = ".\\";
+	public string m_Directory = ".";
 	public string m_SearchPattern = "*.*";
 	public enum Result
 	{

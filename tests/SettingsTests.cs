@@ -101,7 +101,7 @@ public class SettingsTests
         Assert.NotSame(before, GameInfo.instance);
 
         before = GameInfo.instance;
-        string saved = Directory.GetFiles(AppContext.BaseDirectory, "*game.bin")[0];
+        string saved = Path.Combine(Application.persistentDataPath, "game.bin");
         File.WriteAllText(saved, "broken");
         GameInfo.Load();
         Assert.Same(before, GameInfo.instance);

@@ -27,14 +27,15 @@ namespace UnityEngine
             get { return RuntimePlatform.LinuxPlayer; }
         }
 
+        // Both folders are there in Unity's player; the stand-in makes them when first asked.
         public static string dataPath
         {
-            get { return Path.Combine(AppContext.BaseDirectory, "Data"); }
+            get { return Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "Data")).FullName; }
         }
 
         public static string persistentDataPath
         {
-            get { return Path.Combine(AppContext.BaseDirectory, "PersistentData"); }
+            get { return Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "PersistentData")).FullName; }
         }
 
         // The scene is built at the end of the frame.
