@@ -248,7 +248,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
                 return int.MaxValue;
             }
             // 下りへ辿り着く場合、即座に抜ける
-            if (!GameManagerBehaviour.Instance.IsEnableRidingBlock(x, y + 1) || GameManagerBehaviour.Instance.GetGrid(x, y + 1) == 2) {
+            if (!GameManagerBehaviour.Instance.IsEnableRidingBlock(x, y + 1) || GameManagerBehaviour.Instance.GetGrid(x, y + 1) == FieldInfo.GRID_LADDER_000) {
                 return i;
             }
         }
@@ -267,7 +267,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
                 return int.MaxValue;
             }
             // 上りへ辿り着く場合、即座に抜ける
-            if (GameManagerBehaviour.Instance.GetGrid(x, y) == 2 && GameManagerBehaviour.Instance.IsEnableMoving(x, y - 1)) {
+            if (GameManagerBehaviour.Instance.GetGrid(x, y) == FieldInfo.GRID_LADDER_000 && GameManagerBehaviour.Instance.IsEnableMoving(x, y - 1)) {
                 return i;
             }
         }
@@ -280,9 +280,9 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
 
         // 下にプレイヤーが存在する場合
         if (gy < py) { // プレイヤーが自分より下
-            if(GameManagerBehaviour.Instance.GetGrid(gx, gy + 1) == 2 && GameManagerBehaviour.Instance.GetGridOnMovingObjectLayer(gx, gy + 1) == 0) {
+            if(GameManagerBehaviour.Instance.GetGrid(gx, gy + 1) == FieldInfo.GRID_LADDER_000 && GameManagerBehaviour.Instance.GetGridOnMovingObjectLayer(gx, gy + 1) == 0) {
                return MoveDirection.Down;
-            }else if(GameManagerBehaviour.Instance.GetGrid(gx, gy) == 2 && GameManagerBehaviour.Instance.IsEnableMoving(gx, gy + 1)) { // はじめからしがみ付いている場合
+            }else if(GameManagerBehaviour.Instance.GetGrid(gx, gy) == FieldInfo.GRID_LADDER_000 && GameManagerBehaviour.Instance.IsEnableMoving(gx, gy + 1)) { // はじめからしがみ付いている場合
                return MoveDirection.Fall;
             } else {
             var dl = GetDistanceBeDown(gx, gy, -1);
@@ -296,7 +296,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
                 }
             }
         } else if (gy > py) { // プレイヤーが自分より上
-            if (GameManagerBehaviour.Instance.GetGrid(gx, gy) == 2 && GameManagerBehaviour.Instance.IsEnableMovingWithEnemy(gx, gy - 1)) {
+            if (GameManagerBehaviour.Instance.GetGrid(gx, gy) == FieldInfo.GRID_LADDER_000 && GameManagerBehaviour.Instance.IsEnableMovingWithEnemy(gx, gy - 1)) {
                 return MoveDirection.Up;
             } else {
                 var dl = GetDistanceBeUp(gx, gy, -1);
@@ -482,7 +482,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
         // 1フレーム先に行けるか調べる
         var grid = transform.position + new Vector3(0.0f, -FieldInfo.gridSize / 2, 0.0f);
         var gridOrg = FieldInfo.GetGridPositionFromWorldPosition(grid.x, grid.y);
-        if (GameManagerBehaviour.Instance.IsEnableMoving(grid) || GameManagerBehaviour.Instance.GetGrid(gridOrg.First, gridOrg.Second) == 2) {
+        if (GameManagerBehaviour.Instance.IsEnableMoving(grid) || GameManagerBehaviour.Instance.GetGrid(gridOrg.First, gridOrg.Second) == FieldInfo.GRID_LADDER_000) {
             if (GameManagerBehaviour.Instance.GetGridOnEnemyLayer(grid) != 0) {
                 m_AIState = AIState.Direction;
                 return;

@@ -24,16 +24,6 @@ public class FieldInfo {
     public const int GRID_TREASURE_000 = 14;
     public const int GRID_PLAYER = 15;
 
-    public const int FieldSizeX = width;
-    public const int FieldSizeY = height;
-
-    public class Grid {
-        public const int Empty = GRID_NONE;
-        public const int Treasuer = GRID_TREASURE_000;
-        public const int Color0 = GRID_COLOR_000;
-        public const int Hook = GRID_LADDER_000;
-    }
-
     public const int colorBlockCount = 6;
 
     // レイヤーの数

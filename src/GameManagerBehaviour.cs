@@ -89,21 +89,21 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 		}
 
 		// ステージ外を壁に設定しておく
-		for (int x = -1; x <= FieldInfo.FieldSizeX; ++x) {
-			fieldInfo.SetGrid (x, -1, 1);
-			fieldInfo.SetGrid (x, FieldInfo.FieldSizeY, 1);
+		for (int x = -1; x <= FieldInfo.width; ++x) {
+			fieldInfo.SetGrid (x, -1, FieldInfo.GRID_BLOCK_000);
+			fieldInfo.SetGrid (x, FieldInfo.height, FieldInfo.GRID_BLOCK_000);
 		}
-		for (int y = -1; y <= FieldInfo.FieldSizeY; ++y) {
-			fieldInfo.SetGrid (-1, y, 1);
-			fieldInfo.SetGrid (FieldInfo.FieldSizeX, y, 1);
+		for (int y = -1; y <= FieldInfo.height; ++y) {
+			fieldInfo.SetGrid (-1, y, FieldInfo.GRID_BLOCK_000);
+			fieldInfo.SetGrid (FieldInfo.width, y, FieldInfo.GRID_BLOCK_000);
 		}
 
 		// ステージ情報の読み込み
 		int[,] mapGrid = stageInfo.GetMapGrid ();
 
 		// フィールド情報の初期化
-		for (int x = 0; x < FieldInfo.FieldSizeX; ++x) {
-			for (int y = 0; y < FieldInfo.FieldSizeY; ++y) {
+		for (int x = 0; x < FieldInfo.width; ++x) {
+			for (int y = 0; y < FieldInfo.height; ++y) {
 				fieldInfo.SetGrid (x, y, mapGrid [x, y]);
 			}
 		}
@@ -114,25 +114,25 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 		int playerY = -1;
 
 		// オブジェクトの生成
-		for (int y = 0; y < FieldInfo.FieldSizeY; ++y) {
-			for (int x = 0; x < FieldInfo.FieldSizeX; ++x) {
+		for (int y = 0; y < FieldInfo.height; ++y) {
+			for (int x = 0; x < FieldInfo.width; ++x) {
 				int grid = fieldInfo.GetGrid (x, y);
 
-				if (grid == 15) {
+				if (grid == FieldInfo.GRID_PLAYER) {
 					// プレイヤー
 					playerX = x;
 					playerY = y;
-					fieldInfo.SetGrid (x, y, 0);
-				} else if (grid == 11) {
+					fieldInfo.SetGrid (x, y, FieldInfo.GRID_NONE);
+				} else if (grid == FieldInfo.GRID_ENEMY_000) {
 					// 敵
-					fieldInfo.SetGrid (x, y, 0);
+					fieldInfo.SetGrid (x, y, FieldInfo.GRID_NONE);
 					Vector3 worldPosition = FieldInfo.GetWorldPositionFromGridPosition(x,y);
 					GameObject enemy = Instantiate (enemyPrefab, worldPosition, Quaternion.identity)as GameObject;
 					enemy.SetActive (true);
 					ExecuteEvents.Execute<IMapObject> (enemy, null, delegate(IMapObject target, BaseEventData dummy) {
 						target.CollectWorldPosition();
 					} );
-				} else if (grid == 12) {
+				} else if (grid == FieldInfo.GRID_PUSHED_BLOCK) {
 					// 移動ブロック
 					Vector3 worldPosition = FieldInfo.GetWorldPositionFromGridPosition(x,y);
 					GameObject createObject = Instantiate (BlockPrefabDictionary [grid], worldPosition, Quaternion.identity)as GameObject;
@@ -144,11 +144,11 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 					PushBlockList.Add (pushBlock);
 					int pushBlockIndex = PushBlockList.Count;
 					pushBlock.SetBlockIndex(pushBlockIndex);
-					fieldInfo.SetGrid (x, y, 0);
+					fieldInfo.SetGrid (x, y, FieldInfo.GRID_NONE);
 					SetGridOnMovingObjectLayer(x,y,pushBlockIndex);
 				} else if (BlockPrefabDictionary.ContainsKey(grid)) {
 
-					if (grid == 14) {
+					if (grid == FieldInfo.GRID_TREASURE_000) {
 						treasureCount++;
 					}
 					GameObject prefab = BlockPrefabDictionary [grid];
@@ -249,15 +249,15 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 
 		int grid = GetGrid (x, y);
 		switch (grid) {
-		case FieldInfo.Grid.Empty:
-		case FieldInfo.Grid.Treasuer:
-		case 13:
+		case FieldInfo.GRID_NONE:
+		case FieldInfo.GRID_TREASURE_000:
+		case FieldInfo.GRID_DOOR_000:
 			return false;
 		}
 
 		// 隠れているブロックか
 		if (hiddenColorBlockIndex > -1) {
-			if (grid == FieldInfo.Grid.Color0 + hiddenColorBlockIndex) {
+			if (grid == FieldInfo.GRID_COLOR_000 + hiddenColorBlockIndex) {
 				return false;
 			}
 		}
@@ -284,15 +284,15 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 
 		int grid = GetGrid (x, y);
 		switch (grid) {
-		case FieldInfo.Grid.Empty:
-		case FieldInfo.Grid.Treasuer:
-		case 13:
-		case 2:
+		case FieldInfo.GRID_NONE:
+		case FieldInfo.GRID_TREASURE_000:
+		case FieldInfo.GRID_DOOR_000:
+		case FieldInfo.GRID_LADDER_000:
 			return true;
 		}
 		// 隠れているブロックか
 		if (hiddenColorBlockIndex > -1) {
-			if (grid == FieldInfo.Grid.Color0 + hiddenColorBlockIndex) {
+			if (grid == FieldInfo.GRID_COLOR_000 + hiddenColorBlockIndex) {
 				return true;
 			}
 		}
@@ -322,11 +322,11 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 		}
 			
 		grid = GetGrid (x, y-1);
-		if (grid == FieldInfo.Grid.Empty) {
+		if (grid == FieldInfo.GRID_NONE) {
 			return true; //	壊す先が穴なら壊せる
 		}
 		if (hiddenColorBlockIndex > -1) {
-			if (grid == FieldInfo.Grid.Color0 + hiddenColorBlockIndex) {
+			if (grid == FieldInfo.GRID_COLOR_000 + hiddenColorBlockIndex) {
 				return true;
 			}
 		}
@@ -342,7 +342,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 			return false;
 		}
 		if (hiddenColorBlockIndex > -1) {
-			if (grid == FieldInfo.Grid.Color0 + hiddenColorBlockIndex) {
+			if (grid == FieldInfo.GRID_COLOR_000 + hiddenColorBlockIndex) {
 				return false;
 			}
 		}
@@ -350,7 +350,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 	}
 	// 引数は表示グリッドのインデックス（3,4,5,...)
 	public void ChangeHidingBlock(int g){
-		g -= 3;	// 隠すグリッドのインデックス（0,1,2,...)
+		g -= FieldInfo.GRID_COLOR_000;	// 隠すグリッドのインデックス（0,1,2,...)
 		if (hiddenColorBlockIndex == g) {
 			hiddenColorBlockIndex = -1;
 		} else {
@@ -359,8 +359,8 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 	}
 	public void ObtainTreasure(int x, int y){
 		int grid = GetGrid (x, y);
-		if (grid == FieldInfo.Grid.Treasuer) {
-			SetGrid (x, y, 0);
+		if (grid == FieldInfo.GRID_TREASURE_000) {
+			SetGrid (x, y, FieldInfo.GRID_NONE);
 			treasureCount--;
 			m_AudioSource.PlayOneShot (SETreasure);
 			if (treasureCount == 0) {
@@ -394,7 +394,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 
 	public bool CanGetCaught(int x, int y){	// 引っ掛かれる部分
 		int grid = GetGrid(x, y);
-		if (grid == FieldInfo.Grid.Hook) {
+		if (grid == FieldInfo.GRID_LADDER_000) {
 			return true;
 		}
 		return false;

@@ -12,7 +12,7 @@ public class NormalModeInfoBehaviour : MonoBehaviour, IModeInfo
 	public bool doShowTutorial;
 	public string stageFile;
 
-	private int[,] mapGrid = new int[20,15];
+	private int[,] mapGrid = new int[FieldInfo.width,FieldInfo.height];
 
 	// Use this for initialization
 	void Start ()
@@ -42,11 +42,11 @@ public class NormalModeInfoBehaviour : MonoBehaviour, IModeInfo
 			{
 				continue;
 			}
-			for (int x = Math.Min (20, d.Length), i = 0; i < x; i++) {
+			for (int x = Math.Min (FieldInfo.width, d.Length), i = 0; i < x; i++) {
 				mapGrid [i, y] = Int32.Parse (d [i].Trim ());
 			}
 			y++;
-			if (y >= 15) {
+			if (y >= FieldInfo.height) {
 				break;
 			}
 		}

@@ -320,12 +320,12 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
         if (bCenterX && bCenterY)
         {
             int grid = SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid );
-            if (grid == 14) // 宝箱
+            if (grid == FieldInfo.GRID_TREASURE_000) // 宝箱
             {
                 SingletonMonoBehaviour<GameManagerBehaviour>.Instance.ObtainTreasure( xGrid, yGrid );
             }else if (!SingletonMonoBehaviour<GameManagerBehaviour>.Instance.IsExistTreasure())
             {
-                if (grid == 13) // 扉
+                if (grid == FieldInfo.GRID_DOOR_000) // 扉
                 {
                     m_Trans = Trans.Clear000;
                     return;
@@ -385,7 +385,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 		if ( (current & 1) != 0 ) // 上押した
 		{
 			// 梯子にいる
-			if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid ) == 2 )
+			if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid ) == FieldInfo.GRID_LADDER_000 )
 			{
 				if ( bCenterX ) // 梯子中心
 				{
@@ -424,7 +424,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 					}
 				}
 			}
-			else if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid + 1 ) == 2 )
+			else if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid + 1 ) == FieldInfo.GRID_LADDER_000 )
 			{
                 // 落下中で梯子の橋に行った
                 if ( vOffset.y < 0 )
@@ -443,13 +443,13 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 			{
 				if ( bCenterY )
 				{
-					if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid + 1 ) == 2 // 下が梯子
+					if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid + 1 ) == FieldInfo.GRID_LADDER_000 // 下が梯子
 					  && SingletonMonoBehaviour<GameManagerBehaviour>.Instance.IsEnableMovingWithEnemy( xGrid, yGrid + 1 ) )
 					{
 						m_Trans = Trans.MoveDown000;
 						return;
 					}
-					else if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid ) == 2 // 自分の足元が梯子
+					else if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid ) == FieldInfo.GRID_LADDER_000 // 自分の足元が梯子
 				          && SingletonMonoBehaviour<GameManagerBehaviour>.Instance.IsEnableMovingWithEnemy( xGrid, yGrid + 1 ) )
 					{
 						m_Trans = Trans.MoveDown000;
@@ -465,7 +465,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 			else if ( bCenterY )
 			{
 				// 下が梯子だったら
-                if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid + 1 ) == 2 )
+                if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid + 1 ) == FieldInfo.GRID_LADDER_000 )
                 {
                     if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGridOnMovingObjectLayer( xGrid, yGrid + 1 ) == 0 )
                     {
@@ -480,7 +480,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 					    return;
                     }
 				}
-				if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid ) == 2 ) // 自分が梯子
+				if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid ) == FieldInfo.GRID_LADDER_000 ) // 自分が梯子
 				{
 					if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.IsEnableMovingWithEnemy( xGrid, yGrid + 1 ) )
 					{

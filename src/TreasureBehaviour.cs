@@ -13,7 +13,7 @@ public class TreasureBehaviour : BaseGameObject {
 	
 	protected override void DoUpdate(){
 		int map = GameManagerBehaviour.Instance.GetGrid (xGrid, yGrid);
-		if (map != 14) {
+		if (map != FieldInfo.GRID_TREASURE_000) {
 			Destroy (gameObject);
 		}
 	}
