@@ -95,8 +95,8 @@ public class ClearEventBehaviour : MonoBehaviour
 	void StateWait()
 	{
 		uint triggeredBits = m_InputDevice.GetTriggeredBits();
-		if( ((triggeredBits & (uint)VirtualInputBits.Button1)!=0) ||
-			((triggeredBits & (uint)VirtualInputBits.Button2)!=0) )
+		if( ((triggeredBits & VirtualKeyCode.bit_DigRight)!=0) ||
+			((triggeredBits & VirtualKeyCode.bit_DigLeft)!=0) )
 		{
 			// The state leaves Wait before the fade-out canvas is made, so later presses no longer
 			// reach StateWait and only one fade-out is ever created.

@@ -50,12 +50,6 @@ public class VirtualKeyCode
 	public const int bit_DigLeft = (1 << 5);
 }
 
-public enum VirtualInputBits
-{
-	Button1 = VirtualKeyCode.bit_DigRight,
-	Button2 = VirtualKeyCode.bit_DigLeft,
-}
-
 public class InputDefine
 {
 	public static Dictionary< KeyCode, string > keyCodeToName = new Dictionary<KeyCode, string>(){

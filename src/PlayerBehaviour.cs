@@ -353,12 +353,12 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
         }
 
 		// 掘りチェック
-		if ( (triggered & (16 | 32)) != 0 )
+		if ( (triggered & (VirtualKeyCode.bit_DigRight | VirtualKeyCode.bit_DigLeft)) != 0 )
 		{
 			bool bLeft = true;
 
 			int nDir = -1;
-			if ( (triggered & 16) != 0 )
+			if ( (triggered & VirtualKeyCode.bit_DigRight) != 0 )
 			{
 				nDir = 1;
 
@@ -382,7 +382,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
             }
         }
 
-		if ( (current & 1) != 0 ) // 上押した
+		if ( (current & VirtualKeyCode.bit_Up) != 0 ) // 上押した
 		{
 			// 梯子にいる
 			if ( SingletonMonoBehaviour<GameManagerBehaviour>.Instance.GetGrid( xGrid, yGrid ) == FieldInfo.GRID_LADDER_000 )
@@ -437,7 +437,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
         }
 
 		// 下押したら
-		if ( (current & 2) != 0 )
+		if ( (current & VirtualKeyCode.bit_Down) != 0 )
 		{
 			if ( bCenterX ) // 梯子中心
 			{
@@ -499,7 +499,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 		}
 
 		// 右
-		if ( (current & 8) != 0 )
+		if ( (current & VirtualKeyCode.bit_Right) != 0 )
 		{
 			if ( bCenterY )
 			{
@@ -563,7 +563,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 		}
 
 		// 左
-		if ( (current & 4) != 0 )
+		if ( (current & VirtualKeyCode.bit_Left) != 0 )
 		{
 			if ( bCenterY )
 			{
@@ -777,7 +777,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 
 		if ( m_PushDir == -1 )
 		{
-			if ( (current & 4) == 0 )
+			if ( (current & VirtualKeyCode.bit_Left) == 0 )
 			{
 				m_InputState = InputState.Movable;
 				return;
@@ -785,7 +785,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
 		}
 		else
 		{
-			if ( (current & 8) == 0 )
+			if ( (current & VirtualKeyCode.bit_Right) == 0 )
 			{
 				m_InputState = InputState.Movable;
 				return;

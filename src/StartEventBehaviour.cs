@@ -112,7 +112,7 @@ public class StartEventBehaviour : MonoBehaviour {
     {
         // Aショット　or Pause が操作されたら　ステージ開始
         uint t = m_InputDevice.GetTriggeredBits();
-        if ((t & 0x30u)!=0)
+        if ((t & (VirtualKeyCode.bit_DigRight | VirtualKeyCode.bit_DigLeft))!=0)
         {
             //フェードアウト開始
             m_State = State.FadeOut;
