@@ -36,7 +36,7 @@ public class DoorBehaviour : BaseGameObject
                 // The effect is placed at a fixed offset of (16, -16, -10) from the door's
                 // position.
                 Vector3 posEffect = transform.position + new Vector3(16,-16,-10);
-                GameObject effectObj = (GameObject)Instantiate(effectPrefab, posEffect, Quaternion.identity);
+                Instantiate(effectPrefab, posEffect, Quaternion.identity);
 
             }
         }

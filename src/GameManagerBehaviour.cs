@@ -508,7 +508,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 	}
 
 	public void OnFailed(){
-		GameObject effectObject = Instantiate (failedEffectPrefab, new Vector3(0,300,0), Quaternion.identity)as GameObject;
+		Instantiate (failedEffectPrefab, new Vector3(0,300,0), Quaternion.identity);
 
 		s_bInStage = true;
 		m_State = State.Miss;

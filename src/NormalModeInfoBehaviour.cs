@@ -25,13 +25,8 @@ public class NormalModeInfoBehaviour : MonoBehaviour, IModeInfo
 	}
 
 	public void OnExitModeManageScene(){
-		StringReader reader = null;
-
-		string textData;
-		string buildData = stageFile;
-		var textAsset = Resources.Load(buildData) as TextAsset;
-		textData = textAsset.text;
-		reader = new StringReader(textData);
+		var textAsset = Resources.Load(stageFile) as TextAsset;
+		StringReader reader = new StringReader(textAsset.text);
 
 		int y = 0;
 		while(reader.Peek() > -1) {

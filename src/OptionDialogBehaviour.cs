@@ -14,9 +14,9 @@ public class OptionDialogBehaviour : MonoBehaviour {
 	{
 		ConfigManager.Instance.BeginConfigSetting ();
 		BGMVolumeSlider.minValue = 0;
-		BGMVolumeSlider.maxValue = 10;
+		BGMVolumeSlider.maxValue = SoundConfigInfo.MAX_VOLUME;
 		SEVolumeSlider.minValue = 0;
-		SEVolumeSlider.maxValue = 10;
+		SEVolumeSlider.maxValue = SoundConfigInfo.MAX_VOLUME;
 		SetVolumeSlider ();
 	}
 
@@ -48,13 +48,11 @@ public class OptionDialogBehaviour : MonoBehaviour {
 	}
 
 	public void OnChangeBGMVolume(){
-		int value = (int)BGMVolumeSlider.value;
-		ConfigManager.Instance.configBuffer.soundConfigInfo.BGMVolume = value;
+		ConfigManager.Instance.configBuffer.soundConfigInfo.BGMVolume = (int)BGMVolumeSlider.value;
 	}
 
 	public void OnChangeSEVolume(){
-		int value = (int)SEVolumeSlider.value;
-		ConfigManager.Instance.configBuffer.soundConfigInfo.SEVolume = value;
+		ConfigManager.Instance.configBuffer.soundConfigInfo.SEVolume = (int)SEVolumeSlider.value;
 	}
 
 	private void OnCloseInitConfigYesNoDialog(YesNoDialogBehaviour.Result result){

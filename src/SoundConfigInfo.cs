@@ -39,12 +39,10 @@ public class SoundConfigInfo
         // Each step becomes a linear gain, which is then turned into dB. For example, 5 gives 0.5
         // and about -6 dB, and 10 gives 0 dB. A step of 0 is clamped to 0.0001, which gives -80
         // dB.
-        float volume = Mathf.Clamp((float)v/(float)MAX_VOLUME, 0.0001f, 1.0f);
+        float volume = Mathf.Clamp((float)v/MAX_VOLUME, 0.0001f, 1.0f);
         float dn = (20.0f * Mathf.Log10(volume));
 
-        AudioMixer mixer;
-
-        mixer = Resources.Load("GlobalAudioMixer") as AudioMixer;
+        AudioMixer mixer = Resources.Load("GlobalAudioMixer") as AudioMixer;
         mixer.SetFloat(name, Mathf.Clamp(dn, -80.0f, 0.0f));
     }
 }

@@ -78,8 +78,7 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
             int y = i / 10;
 
             //左右端は反対側へ回り込み、上下はタイトルに戻るボタンへ
-            Navigation navigation;
-            navigation = new Navigation();
+            Navigation navigation = new Navigation();
             navigation.mode = Navigation.Mode.Explicit;
 
             if (x == 0)
@@ -187,8 +186,7 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
     public void OnSelectedStageButton(int stage)
     {
         int x = stage % 10;
-        Navigation navigation;
-        navigation = new Navigation();
+        Navigation navigation = new Navigation();
         navigation.mode = Navigation.Mode.Explicit;
 
         navigation.selectOnUp = m_StageSelectButtons[GlobalDefine.max_stage - 10 + x];
