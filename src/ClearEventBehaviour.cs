@@ -56,7 +56,7 @@ public class ClearEventBehaviour : MonoBehaviour
 		// 0.5 seconds gives the fade animator a speed of 1 / 0.5 = 2. The canvas reads this value
 		// in its own Start, which runs after this assignment.
 		script.fadeSecond = 0.5f;
-		script.SetEventFinsihFade(OnFinishFadeIn);
+		script.SetEventFinishFade(OnFinishFadeIn);
 		m_State = State.FadeIn;
 	}
 	
@@ -103,7 +103,7 @@ public class ClearEventBehaviour : MonoBehaviour
 			m_State = State.FadeOut;
 			GameObject FadeCanvasObj = (GameObject)Instantiate(FadeOutCanvasPrefab, new Vector3(0,0,0), Quaternion.identity);
 			FadeOutCanvasBehaviourScript script = FadeCanvasObj.GetComponent<FadeOutCanvasBehaviourScript>();
-			script.SetEventFinsihFade(OnFinishFadeOut);
+			script.SetEventFinishFade(OnFinishFadeOut);
 			script.fadeSecond = 0.5f;
 		}
 	}

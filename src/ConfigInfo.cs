@@ -40,7 +40,7 @@ public class ConfigInfo
         soundConfigInfo.Initialize();
         language = 0;
 
-        SetSetOpenAllDialog();
+        SetOpenAllDialog();
     }
 
     //外部からの適用
@@ -71,7 +71,7 @@ public class ConfigInfo
         DialogOpenFlags[(int)dialog] = bOpen;
     }
 
-    public void SetSetOpenAllDialog()
+    public void SetOpenAllDialog()
     {
         DialogOpenFlags.SetAll(true);
     }

@@ -73,12 +73,12 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
         m_bPlayingAnimation = true;
     }
 
-    public void CollectWorldPosition() {
-        InnerCollectWorldPosition();
+    public void CorrectWorldPosition() {
+        InnerCorrectWorldPosition();
         m_vRespawnPoint = transform.position;
     }
 
-    void InnerCollectWorldPosition() {
+    void InnerCorrectWorldPosition() {
         Vector3 vPosition = transform.position;
         vPosition.x += 16.0f;
         vPosition.y -= 16.0f;
@@ -125,7 +125,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
                 StateDead();
                 break;
             case EnemyBehaviour.State.WaitAppear:
-                StateWaitApeear();
+                StateWaitAppear();
                 break;
         }
 
@@ -332,7 +332,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
         } else {
             var snaped = FieldInfo.SnapGrid(transform.position);
             transform.position = snaped;
-            InnerCollectWorldPosition();
+            InnerCorrectWorldPosition();
             return false;
         }
         return true;
@@ -354,7 +354,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
     void SnapGrid() {
         var snaped = FieldInfo.SnapGrid(transform.position);
         transform.position = snaped;
-        InnerCollectWorldPosition();
+        InnerCorrectWorldPosition();
     }
 
     public void OnFinishAppear() {
@@ -539,7 +539,7 @@ public class EnemyBehaviour : BaseGameObject, IMapObject {
             TransWaitAppear();
         }
     }
-    void StateWaitApeear() {
+    void StateWaitAppear() {
         m_Frames[0]--;
         if (m_Frames[0] == 0) {
             TransAppear();

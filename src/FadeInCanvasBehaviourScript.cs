@@ -18,7 +18,7 @@ public class FadeInCanvasBehaviourScript : MonoBehaviour
 
     }
 
-	public void SetEventFinsihFade(UnityAction ev)
+	public void SetEventFinishFade(UnityAction ev)
 	{
 		FinishEvent.AddListener(ev);
 	}

@@ -18,7 +18,7 @@ public class FadeOutCanvasBehaviourScript : MonoBehaviour
 		m_Animator.speed = 1.0f / fadeSecond;
     }
 
-	public void SetEventFinsihFade(UnityAction ev)
+	public void SetEventFinishFade(UnityAction ev)
 	{
 		FinishEvent.AddListener(ev);
 	}

@@ -130,7 +130,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 					GameObject enemy = Instantiate (enemyPrefab, worldPosition, Quaternion.identity)as GameObject;
 					enemy.SetActive (true);
 					ExecuteEvents.Execute<IMapObject> (enemy, null, delegate(IMapObject target, BaseEventData dummy) {
-						target.CollectWorldPosition();
+						target.CorrectWorldPosition();
 					} );
 				} else if (grid == FieldInfo.GRID_PUSHED_BLOCK) {
 					// 移動ブロック
@@ -138,7 +138,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 					GameObject createObject = Instantiate (BlockPrefabDictionary [grid], worldPosition, Quaternion.identity)as GameObject;
 					createObject.SetActive (true);
 					ExecuteEvents.Execute<IMapObject> (createObject, null, delegate(IMapObject target, BaseEventData dummy) {
-						target.CollectWorldPosition();
+						target.CorrectWorldPosition();
 					} );
 					PushBlockBehaviour pushBlock = createObject.GetComponent<PushBlockBehaviour>();
 					PushBlockList.Add (pushBlock);
@@ -171,7 +171,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 			Vector3 worldPosition = FieldInfo.GetWorldPositionFromGridPosition(playerX,playerY);
 			m_Player = (GameObject)Instantiate (playerPrefab, worldPosition, Quaternion.identity);
 			ExecuteEvents.Execute<IMapObject> (m_Player, null, delegate(IMapObject target, BaseEventData x) {
-				target.CollectWorldPosition();
+				target.CorrectWorldPosition();
 			} );
 		}
 
@@ -185,7 +185,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 
 		FadeInCanvasBehaviourScript fadeScript = fadeCanvas.GetComponent<FadeInCanvasBehaviourScript> ();
 		fadeScript.fadeSecond = 0.5f;
-		fadeScript.SetEventFinsihFade (OnFinishFadeIn);
+		fadeScript.SetEventFinishFade (OnFinishFadeIn);
 	}
 	
 	// Update is called once per frame
@@ -451,14 +451,14 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 
 		// 最初にダイアログ表示（チュートリアル用）
 		#pragma warning disable 0219	// 変数は代入されているが値が使用されていません
-		GameObject tutrialPrefab = stageInfo.GetTutorialDialog ();
-		if (tutrialPrefab != null) {
+		GameObject tutorialPrefab = stageInfo.GetTutorialDialog ();
+		if (tutorialPrefab != null) {
 			m_State = State.Pause;
 			s_bPause = true;
 			Time.timeScale = 0.0f;
 
-			GameObject closeButoonObject = Instantiate (tutrialPrefab, Vector3.zero, Quaternion.identity)as GameObject;
-			PauseDialogBehaviour dialogScript = closeButoonObject.GetComponent<PauseDialogBehaviour> ();
+			GameObject dialogObject = Instantiate (tutorialPrefab, Vector3.zero, Quaternion.identity)as GameObject;
+			PauseDialogBehaviour dialogScript = dialogObject.GetComponent<PauseDialogBehaviour> ();
 			dialogScript.SetCloseEvent (OnCloseTutorialDialog);
 		}
 		#pragma warning restore 0219
@@ -499,7 +499,7 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 	void OnFinishStageClearEffect(){
 		GameObject fadeCanvas = Instantiate (fadeOutCanvasPrefab, Vector3.zero, Quaternion.identity)as GameObject;
 		FadeOutCanvasBehaviourScript fadeScript = fadeCanvas.GetComponent<FadeOutCanvasBehaviourScript> ();
-		fadeScript.SetEventFinsihFade (OnFinishFadeOutStageClear);
+		fadeScript.SetEventFinishFade (OnFinishFadeOutStageClear);
 		fadeScript.fadeSecond = 0.5f;
 	}
 	void OnFinishFadeOutStageClear(){
@@ -545,8 +545,8 @@ public class GameManagerBehaviour : SingletonMonoBehaviour<GameManagerBehaviour>
 		s_bPause = true;
 		Time.timeScale = 0.0f;
 
-		GameObject closeButoonObject = Instantiate (prefab, Vector3.zero, Quaternion.identity)as GameObject;
-		PauseDialogBehaviour dialogScript = closeButoonObject.GetComponent<PauseDialogBehaviour> ();
+		GameObject dialogObject = Instantiate (prefab, Vector3.zero, Quaternion.identity)as GameObject;
+		PauseDialogBehaviour dialogScript = dialogObject.GetComponent<PauseDialogBehaviour> ();
 		dialogScript.SetCloseEvent (OnClosePauseDialog);
 
 		SingletonGameObjectBehaviour<SoundManagerBehaviour>.Instance.PauseBGM();

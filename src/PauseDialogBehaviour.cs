@@ -110,7 +110,7 @@ public class PauseDialogBehaviour : MonoBehaviour
 
 	public void OnRetry()
 	{
-        DisenableAllControl();
+        DisableAllControl();
         // やり直しの確認
         OpenYesNoDialog(LanguageManager.Instance.GetMessage("sPauseRetryMessage"), OnCloseDialogOnRetry);
 
@@ -134,7 +134,7 @@ public class PauseDialogBehaviour : MonoBehaviour
         
 	public void OnRetire()
 	{
-        DisenableAllControl();
+        DisableAllControl();
 
 		// ステージのリタイヤ
         OpenYesNoDialog(LanguageManager.Instance.GetMessage("sPauseRetireMessage"), OnCloseDialogOnRetire);
@@ -160,7 +160,7 @@ public class PauseDialogBehaviour : MonoBehaviour
     //ゲームを終了する
     public void OnExit()
 	{
-        DisenableAllControl();
+        DisableAllControl();
 
 		//ゲームの終了
 		OpenYesNoDialog(LanguageManager.Instance.GetMessage("sPauseExitMessage"),OnCloseDialogOnExit);
@@ -183,7 +183,7 @@ public class PauseDialogBehaviour : MonoBehaviour
     }
 
     // すべてのコントロールを操作不可に
-    private void DisenableAllControl()
+    private void DisableAllControl()
     {
         Selectable[] ss = GetComponentsInChildren<Selectable>();
         foreach(Selectable s in ss)

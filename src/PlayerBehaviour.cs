@@ -110,7 +110,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
         m_bPlayingAnimation = true;
     }
 
-    public void CollectWorldPosition()
+    public void CorrectWorldPosition()
     {
         Vector3 vPosition = transform.position;
         vPosition.x += xWorldOffset;
@@ -284,7 +284,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
     private void SnapGrid()
     {
         transform.position = FieldInfo.SnapGrid( transform.position );
-        CollectWorldPosition();
+        CorrectWorldPosition();
     }
 
     // 足元の左右を調べて、そこに乗れるならtrue。
@@ -675,7 +675,7 @@ public class PlayerBehaviour : BaseGameObject, IMapObject
         Pair<int, int> cur = FieldInfo.GetGridPositionFromWorldPosition( transform.position.x, transform.position.y );
 
         transform.position = FieldInfo.GetWorldPositionFromGridPosition( cur.First, cur.Second );
-        CollectWorldPosition();
+        CorrectWorldPosition();
 
         m_AnimationState = AnimationState.Magic;
 

@@ -41,7 +41,7 @@ public class PushBlockBehaviour : BaseGameObject, IMapObject
         blockIndex = index;
     }
 
-    public void CollectWorldPosition()
+    public void CorrectWorldPosition()
     {
     }
 
@@ -94,7 +94,7 @@ public class PushBlockBehaviour : BaseGameObject, IMapObject
     private void SnapGrid()
     {
         transform.position = FieldInfo.SnapGrid( transform.position );
-        CollectWorldPosition();
+        CorrectWorldPosition();
     }
 
     private void StateWait()

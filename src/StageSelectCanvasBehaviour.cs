@@ -27,9 +27,9 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
 
         //フェードイン開始
         GameObject obj = Instantiate(fadeInCanvalPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        FadeInCanvasBehaviourScript feedOutBehaviour = obj.GetComponent<FadeInCanvasBehaviourScript>();
-        feedOutBehaviour.fadeSecond = 0.5f;
-        feedOutBehaviour.SetEventFinsihFade(OnFinishFadeIn);
+        FadeInCanvasBehaviourScript fadeInBehaviour = obj.GetComponent<FadeInCanvasBehaviourScript>();
+        fadeInBehaviour.fadeSecond = 0.5f;
+        fadeInBehaviour.SetEventFinishFade(OnFinishFadeIn);
 
 
 
@@ -61,9 +61,9 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
             m_StageSelectButtons[i] = go.GetComponent<Selectable>();
 
 			// ステージボタンが生成できたら親子付けと位置を設定する
-			RectTransform butttonRect = go.GetComponent<RectTransform>();
-			butttonRect.SetParent(this.transform, false);
-			butttonRect.localPosition = new Vector3 (x*80-360, -y * 80, 0); //座標設定
+			RectTransform buttonRect = go.GetComponent<RectTransform>();
+			buttonRect.SetParent(this.transform, false);
+			buttonRect.localPosition = new Vector3 (x*80-360, -y * 80, 0); //座標設定
 
 			//ステージ番号の設定
             StageButtonBehaviour behaviour = go.GetComponent<StageButtonBehaviour>();
@@ -106,7 +106,7 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
 
 
         //操作できないように
-        DisenableAllControl();
+        DisableAllControl();
 
         // 直前に選択していたステージを選択
         m_StageSelectButtons[selectedStage].Select();       
@@ -119,7 +119,7 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
 	}
 
     // すべてのコントロールを操作不可に
-    private void DisenableAllControl()
+    private void DisableAllControl()
     {
         Selectable[] ss = GetComponentsInChildren<Selectable>();
         foreach (Selectable s in ss)
@@ -159,9 +159,9 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
 
         // フェードアウト開始
         FadeOutCanvasBehaviourScript fadeOutBehaviour = gameobj.GetComponent<FadeOutCanvasBehaviourScript>();
-        fadeOutBehaviour.SetEventFinsihFade(OnFinishFadeOutForStart);
+        fadeOutBehaviour.SetEventFinishFade(OnFinishFadeOutForStart);
         fadeOutBehaviour.fadeSecond = 0.5f;
-        DisenableAllControl();
+        DisableAllControl();
     }
 
     // タイトルにもどる
@@ -170,9 +170,9 @@ public class StageSelectCanvasBehaviour : SingletonMonoBehaviour<StageSelectCanv
         GameObject gameobj = Instantiate(fadeOutCanvalPrefab, Vector3.zero, Quaternion.identity) as GameObject;
         // フェードアウト開始
         FadeOutCanvasBehaviourScript fadeOutBehaviour = gameobj.GetComponent<FadeOutCanvasBehaviourScript>();
-        fadeOutBehaviour.SetEventFinsihFade(OnFinishFadeOutForTitle);
+        fadeOutBehaviour.SetEventFinishFade(OnFinishFadeOutForTitle);
         fadeOutBehaviour.fadeSecond = 0.5f;
-        DisenableAllControl();
+        DisableAllControl();
     }
 
     //フェードアウト終了

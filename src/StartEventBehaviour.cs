@@ -52,12 +52,12 @@ public class StartEventBehaviour : MonoBehaviour {
 
 
         //  曲情報の取得
-        AudioClipHolder saclipHolder = dialogObj.GetComponent<AudioClipHolder>();
+        AudioClipHolder clipHolder = dialogObj.GetComponent<AudioClipHolder>();
 
         //　曲情報が設定されていたら、曲を設定
-        if (saclipHolder)
+        if (clipHolder)
         {
-            AudioClip clip = saclipHolder.audioClip;
+            AudioClip clip = clipHolder.audioClip;
             if (clip)
             {
                 SoundManagerBehaviour.Instance.PlayBGM(clip);
@@ -66,9 +66,9 @@ public class StartEventBehaviour : MonoBehaviour {
 
         //フェードイン開始
         GameObject obj = Instantiate(FadeInCanvasPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        FadeInCanvasBehaviourScript feedInBehaviour = obj.GetComponent<FadeInCanvasBehaviourScript>();
-        feedInBehaviour.fadeSecond = 0.5f;
-        feedInBehaviour.SetEventFinsihFade(OnFinishFadeIn);
+        FadeInCanvasBehaviourScript fadeInBehaviour = obj.GetComponent<FadeInCanvasBehaviourScript>();
+        fadeInBehaviour.fadeSecond = 0.5f;
+        fadeInBehaviour.SetEventFinishFade(OnFinishFadeIn);
 
         // 状態の初期化
         m_State = State.FadeIn;
@@ -117,9 +117,9 @@ public class StartEventBehaviour : MonoBehaviour {
             //フェードアウト開始
             m_State = State.FadeOut;
             GameObject obj = Instantiate(FadeOutCanvasPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-            FadeOutCanvasBehaviourScript feedOutBehaviour = obj.GetComponent<FadeOutCanvasBehaviourScript>();
-            feedOutBehaviour.SetEventFinsihFade(OnFinishFadeOut);
-            feedOutBehaviour.fadeSecond = 0.5f;
+            FadeOutCanvasBehaviourScript fadeOutBehaviour = obj.GetComponent<FadeOutCanvasBehaviourScript>();
+            fadeOutBehaviour.SetEventFinishFade(OnFinishFadeOut);
+            fadeOutBehaviour.fadeSecond = 0.5f;
         }
     }
 

@@ -8,13 +8,13 @@ public class ModeManagerBehaviour : MonoBehaviour
 	void Start ()
 	{
 		GameObject originStageInfo = stageInfoManager.GetStageInfo (GameParameter.StageNo);
-		GameObject stageIndo = (GameObject)Instantiate (originStageInfo, Vector3.zero, Quaternion.identity);
-		stageIndo.name = "StageInfo";
-		stageIndo.SetActive (true);
-		ExecuteEvents.Execute<IModeInfo> (stageIndo, null, delegate (IModeInfo target, BaseEventData dummy) {
+		GameObject stageInfo = (GameObject)Instantiate (originStageInfo, Vector3.zero, Quaternion.identity);
+		stageInfo.name = "StageInfo";
+		stageInfo.SetActive (true);
+		ExecuteEvents.Execute<IModeInfo> (stageInfo, null, delegate (IModeInfo target, BaseEventData dummy) {
 			target.OnExitModeManageScene ();
 		});
-		DontDestroyOnLoad (stageIndo);
+		DontDestroyOnLoad (stageInfo);
 	}
 
 	void Update ()
