@@ -6,7 +6,7 @@ using Xunit;
 // The components that no scene of the flow holds (and the pad cursor), each in a scene of its own.
 public class ComponentTests
 {
-    // Job 25: the cursor follows the selection, and a selection lost to a mouse click comes back.
+    // The cursor follows the selection, and a selection lost to a mouse click comes back.
     [Fact]
     public void PadCursorFollowsAndKeepsTheSelection()
     {
@@ -28,7 +28,7 @@ public class ComponentTests
         Assert.Same(button, EventSystem.current.currentSelectedGameObject);
     }
 
-    // Job 26: the key's name, bright while the key is held.
+    // The key's name, bright while the key is held.
     [Fact]
     public void InputCheckTextLightsWhileItsKeyIsHeld()
     {
@@ -42,7 +42,7 @@ public class ComponentTests
         Assert.Equal(1.0f, text.color.r);
     }
 
-    // Job 27: the mouse turns the object, up and down within the limits.
+    // The mouse turns the object, up and down within the limits.
     [Fact]
     public void MouseLookTurnsWithTheMouse()
     {
@@ -57,7 +57,7 @@ public class ComponentTests
         Assert.Equal(15.0f, camera.transform.localEulerAngles.y);
     }
 
-    // Job 28: the renderer's sorting layer and order follow the component's.
+    // The renderer's sorting layer and order follow the component's.
     [Fact]
     public void SortingLayerSetsTheRenderer()
     {
@@ -72,7 +72,7 @@ public class ComponentTests
         Assert.Equal(2, go.GetComponent<SpriteRenderer>().sortingOrder);
     }
 
-    // Job 29: true while a collider of the mask's layers is in the area.
+    // True while a collider of the mask's layers is in the area.
     [Fact]
     public void MapCollisionCheckerSeesCollidersOfItsLayers()
     {
@@ -90,7 +90,7 @@ public class ComponentTests
         Assert.False(checker.IsOnMoveMapObject());
     }
 
-    // Job 30: the object goes when its particles have died out.
+    // The object goes when its particles have died out.
     [Fact]
     public void ParticleDestroyerRemovesAFinishedEffect()
     {
@@ -103,7 +103,7 @@ public class ComponentTests
         Assert.True(effect == null);
     }
 
-    // Job 31: the debug cells are drawn only where the push-block or enemy layer holds something.
+    // The debug cells are drawn only where the push-block or enemy layer holds something.
     [Fact]
     public void GridRenderersShowTheirLayers()
     {
@@ -127,7 +127,7 @@ public class ComponentTests
         Assert.True(enemyCell.GetComponent<SpriteRenderer>().enabled);
     }
 
-    // Job 33: the element moves to the end of its parent's children, drawn above its siblings.
+    // The element moves to the end of its parent's children, drawn above its siblings.
     [Fact]
     public void FirstSiblingGUIComesToTheFront()
     {
@@ -139,7 +139,7 @@ public class ComponentTests
         Assert.Same(front.transform, canvas.transform.GetChild(1));
     }
 
-    // Job 34: the button's image and number from the progress; only an unlocked stage starts.
+    // The button's image and number from the progress; only an unlocked stage starts.
     [Fact]
     public void StageSelectButtonShowsProgressAndStartsUnlockedStages()
     {

@@ -22,7 +22,7 @@ public class DialogTests
         return prefab;
     }
 
-    // Job 20: No is selected first, or Yes after SetDefaultYes; Cancel or Pause answer No; only
+    // No is selected first, or Yes after SetDefaultYes; Cancel or Pause answer No; only
     // the last callback set is told.
     [Theory]
     [InlineData(false, "hold 1 Cancel", "NoButton", YesNoDialogBehaviour.Result.No)]
@@ -52,7 +52,7 @@ public class DialogTests
         Assert.Null(GameObject.Find("YesNoDialogPrefab(Clone)"));
     }
 
-    // Job 21: the message with OK selected; OK, Cancel or Pause close it and tell the listeners.
+    // The message with OK selected; OK, Cancel or Pause close it and tell the listeners.
     [Theory]
     [InlineData("click OKButton")]
     [InlineData("hold 1 Cancel")]
@@ -73,7 +73,7 @@ public class DialogTests
         Assert.Null(GameObject.Find("MessageDialogPrefab(Clone)"));
     }
 
-    // Job 22: title and text through LanguageManager; the "don't show again" toggle is read from
+    // Title and text through LanguageManager; the "don't show again" toggle is read from
     // and written to the config's flag.
     [Fact]
     public void DocumentDialogKeepsItsFlag()
@@ -150,7 +150,7 @@ public class DialogTests
         return opened;
     }
 
-    // Job 23: the matching files listed; a panel's click fills the name; OK opens an existing
+    // The matching files listed; a panel's click fills the name; OK opens an existing
     // file.
     [Fact]
     public void OpenFileDialogOpensAListedFile()
@@ -186,7 +186,7 @@ public class DialogTests
         Assert.Equal(message == null ? "" : "Message (0, 0) text \"" + message + "\"", TestGame.Shown("Message"));
     }
 
-    // Job 24: a new name closes at once, its extension added; an existing one, typed with or
+    // A new name closes at once, its extension added; an existing one, typed with or
     // without its extension, asks to overwrite, and only Yes closes.
     [Fact]
     public void SaveFileDialogAsksBeforeOverwriting()

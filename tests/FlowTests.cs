@@ -4,7 +4,7 @@ using Xunit;
 
 public class FlowTests
 {
-    // Job 1: cleared, current and locked buttons from the saved progress, the last stage
+    // Cleared, current and locked buttons from the saved progress, the last stage
     // selected; nothing acts during the fade-in; then only an unlocked stage starts.
     [Fact]
     public void StageSelectShowsProgressAndStartsOnlyUnlockedStages()
@@ -27,7 +27,7 @@ public class FlowTests
         Assert.Equal(1, GameParameter.StageNo);
     }
 
-    // Job 1 with a pad: the stick follows the stage buttons' navigation, wrapping round the row
+    // With a pad, the stick follows the stage buttons' navigation, wrapping round the row
     // and through ToTitleButton back to the column; Submit starts only an unlocked stage.
     [Fact]
     public void StageSelectFollowsTheStickAndSubmit()
@@ -47,7 +47,7 @@ public class FlowTests
         Assert.Equal(0, GameParameter.StageNo);
     }
 
-    // Job 2: NormalMode clones the chosen stage info as StageInfo, kept across loads, with its map,
+    // NormalMode clones the chosen stage info as StageInfo, kept across loads, with its map,
     // whose empty line is skipped.
     [Fact]
     public void NormalModeClonesTheChosenStageInfoAndReadsItsMap()
@@ -62,7 +62,7 @@ public class FlowTests
             TestGame.Log.Where(line => line.StartsWith("[scene]")));
     }
 
-    // Job 3: A starts the stage once the start event has faded in, not before.
+    // A starts the stage once the start event has faded in, not before.
     [Fact]
     public void StartEventTakesAOnceFadedIn()
     {
@@ -76,7 +76,7 @@ public class FlowTests
         Assert.Contains("[scene] Game_000", TestGame.Log);
     }
 
-    // Job 4: the field holds what the map says; the tutorial pauses the game until closed; the
+    // The field holds what the map says; the tutorial pauses the game until closed; the
     // start effect then starts play and the BGM.
     [Fact]
     public void StageSetUpWaitsForTheTutorialAndTheStartEffect()
@@ -101,7 +101,7 @@ public class FlowTests
         Assert.Contains("(-208, -192)", TestGame.Shown("playerPrefab(Clone)"));
     }
 
-    // Job 12: the cleared stage is saved and the clear event follows.
+    // The cleared stage is saved and the clear event follows.
     [Fact]
     public void ClearingAStageSavesProgress()
     {
@@ -116,7 +116,7 @@ public class FlowTests
         Assert.Equal(1, ConfigManager.Instance.config.clearedStage);
     }
 
-    // Job 13: B in the clear event goes on to the next stage, or to Title after the last one.
+    // B in the clear event goes on to the next stage, or to Title after the last one.
     [Theory]
     [InlineData(0, "NormalMode", 1)]
     [InlineData(9, "Title", 0)]
@@ -131,7 +131,6 @@ public class FlowTests
         Assert.Equal(nextStageNo, GameParameter.StageNo);
     }
 
-    // Job 14.
     [Fact]
     public void TitleCameraTurnsSixDegreesASecond()
     {

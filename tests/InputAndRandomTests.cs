@@ -3,7 +3,7 @@ using Xunit;
 
 public class InputAndRandomTests
 {
-    // Job 35: the device's bits follow the buttons and axes; a bit triggers only when it begins.
+    // The device's bits follow the buttons and axes; a bit triggers only when it begins.
     [Fact]
     public void VirtualInputDeviceReportsPushedAndTriggeredBits()
     {
@@ -24,7 +24,7 @@ public class InputAndRandomTests
         Assert.Equal((uint)(VirtualKeyCode.bit_DigRight | VirtualKeyCode.bit_Right | VirtualKeyCode.bit_Down), device.GetTriggeredBits());
     }
 
-    // Job 32: the same seed gives the same numbers, each of min..max about equally often.
+    // The same seed gives the same numbers, each of min..max about equally often.
     [Fact]
     public void RandomManagerRepeatsForTheSameSeed()
     {

@@ -10,7 +10,7 @@ public class OptionTests
         get { return ConfigManager.Instance.config; }
     }
 
-    // Job 15: the controls edit a copy; OK applies it to the mixer, saves it and goes to Title;
+    // The controls edit a copy; OK applies it to the mixer, saves it and goes to Title;
     // Initialize asks first, then resets all but the cleared stage.
     [Fact]
     public void OptionsApplySaveAndInitialize()
@@ -47,7 +47,7 @@ public class OptionTests
         Assert.Equal(10, ConfigManager.Instance.configBuffer.soundConfigInfo.BGMVolume);
     }
 
-    // Job 17: a label shows its key's message, and follows a change of language when refreshed.
+    // A label shows its key's message, and follows a change of language when refreshed.
     [Fact]
     public void MultiLanguageLabelsFollowTheLanguage()
     {

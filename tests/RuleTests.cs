@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules that the stage's jobs rest on.
+// The rules that the stage rests on.
 public class RuleTests
 {
     // What each grid value lets the player and the enemies do, a hidden colour included.

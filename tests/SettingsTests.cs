@@ -12,7 +12,7 @@ public class SettingsTests
         return value;
     }
 
-    // Job 16: settings saved to disk come back on the next start.
+    // Settings saved to disk come back on the next start.
     [Fact]
     public void SavedSettingsComeBackOnLoad()
     {
@@ -76,7 +76,7 @@ public class SettingsTests
         Assert.Equal(-80.0f, MixerValue("SEVolume"));
     }
 
-    // Job 17: a message in the chosen language; an unknown key comes back as it is.
+    // A message in the chosen language; an unknown key comes back as it is.
     [Fact]
     public void MessagesFollowTheChosenLanguage()
     {
@@ -90,7 +90,7 @@ public class SettingsTests
         Assert.Equal("sNoSuchKey", LanguageManager.Instance.GetMessage("sNoSuchKey"));
     }
 
-    // Job 18: the game info saved and loaded again; a broken file keeps the one in memory.
+    // The game info saved and loaded again; a broken file keeps the one in memory.
     [Fact]
     public void GameInfoSavesAndLoads()
     {
